@@ -122,6 +122,18 @@ namespace MME
             return value;
         }
 
+        /// <summary>
+        /// GetUninstallValue の逆変換。
+        /// </summary>
+        public static void GetValueFromUninstall(int value, out DateTime dateTime, out LicenceSpan span, out bool isAllowed)
+        {
+            dateTime = DateTime.ParseExact((value >> 4).ToString(), "yyyyMMdd", null);
+
+            span = (LicenceSpan)((value >> 1) & 7);
+
+            isAllowed = (value & 1) == 1;
+        }
+
         public static bool AcceptLicence(string licenceKey)
 		{
             //ライセンスキーと照合。

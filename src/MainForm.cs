@@ -180,10 +180,10 @@ namespace MME
 		private int MarginLeft = 0; // テキスト出力時の余白
 
 		// カスタム罫線のリストを格納したArrayList
-		private ArrayList CustomLines; // カスタム罫線リスト
+		private ArrayList CustomLines = new ArrayList(); // カスタム罫線リスト
 
 		// パターンのリストを格納したArrayList
-		private ArrayList Patterns; // パターンリスト
+		private ArrayList Patterns = new ArrayList(); // パターンリスト
 
 		private EncodingType EncodingType = EncodingType.ANSI; // エンコードタイプ
 		private bool isChange = false; // 変更状態
@@ -1175,6 +1175,18 @@ namespace MME
 
 		}
 		#endregion
+
+		/// <summary>
+		/// アプリケーションのメイン エントリ ポイントです。
+		/// </summary>
+		[STAThread]
+		static void Main(string[] args) 
+		{
+			if(args.Length == 0)
+				Application.Run(new MainForm(Application.StartupPath));
+			else
+				Application.Run(new MainForm(Application.StartupPath, args[0]));
+		}
 
 		#region -- 画面表示更新 --
 
@@ -2490,6 +2502,11 @@ namespace MME
 			int target = textGrid.SelectionStart+textGrid.SelectionLength;
 			int anchor = textGrid.SelectionStart;
 			int pos=0;
+			// An empty search reads as "not found"; Mono's RichTextBox.Find throws on it.
+			if(findForm.FindString.Length == 0)
+			{
+				return false;
+			}
 			RichTextBoxFinds finds = RichTextBoxFinds.None;
 			if(findForm.CheckMatchCase)
 			{
@@ -2515,14 +2532,15 @@ namespace MME
 				}
 				pos = textGrid.Find(findForm.FindString, target, textGrid.TextLength, finds);
 			}
-			// Find returns -1 when there is no match. On a hit, RichTextBox.Find selects the match
-			// itself.
+			// Find returns -1 when there is no match. Mono's RichTextBox.Find does not select the
+			// match, so it is selected here.
 			if(pos == -1)
 			{
 				return false;
 			}
 			else
 			{
+				textGrid.Select(pos, findForm.FindString.Length);
 				return true;
 			}
 		}

@@ -383,7 +383,7 @@ namespace MME
 		{
 			// RichTextBox's own history comes first. The saved text before the last drawn line is
 			// used only when that history is empty.
-			if(this.CanUndo)
+			if(base.CanUndo)
 			{
 				base.Undo();
 				return;
@@ -403,7 +403,7 @@ namespace MME
 		/// </summary>
 		public void Redo()
 		{
-			if(this.CanRedo)
+			if(base.CanRedo)
 			{
 				base.Redo();
 				return;
@@ -429,7 +429,7 @@ namespace MME
 		{ 
 			IDataObject ido = Clipboard.GetDataObject();
 			// オブジェクトから Text 型 のデータを取得して、貼り付け
-			if(ido.GetDataPresent(DataFormats.Text)){
+			if(ido != null && ido.GetDataPresent(DataFormats.Text)){
 				this.SelectedText = (string)ido.GetData(DataFormats.Text);
 			}
 
@@ -619,6 +619,40 @@ namespace MME
 		}
 
 		/// <summary>
+		/// 罫線モードで左ボタンが押された位置からドラッグを始める。テキストモードでは通常の選択のまま。
+		/// </summary>
+		private void TextGrid_MouseDown(object sender, MouseEventArgs e)
+		{
+			if(e.Button != MouseButtons.Left || this.LayoutMode == LayoutMode.Text)
+				return;
+			this.startPosition = new Point(e.X,e.Y);
+			this.startCharIndex = this.GetCharIndexFromPosition(this.startPosition);
+			this.endPosition = this.startPosition;
+			this.endCharIndex = this.startCharIndex;
+			this.IsDrag = true;
+			this.AdjustLabel();
+			this.label.Show();
+		}
+
+		/// <summary>
+		/// ドラッグ中は終了位置を追い、長い方向で水平罫線と垂直罫線を切り替える。
+		/// </summary>
+		private void TextGrid_MouseMove(object sender, MouseEventArgs e)
+		{
+			if(!this.IsDrag)
+				return;
+			this.endPosition = new Point(e.X,e.Y);
+			this.endCharIndex = this.GetCharIndexFromPosition(this.endPosition);
+			LayoutMode mode = System.Math.Abs(this.endPosition.X-this.startPosition.X) < System.Math.Abs(this.endPosition.Y-this.startPosition.Y)?
+				LayoutMode.VerticalLine:LayoutMode.HorizontalLine;
+			if(this.LayoutMode != mode)
+			{
+				this.LayoutMode = mode;
+			}
+			this.AdjustLabel();
+		}
+
+		/// <summary>
 		/// When a left drag ends, the line for the current mode is drawn. The text is saved before
 		/// and after so Undo and Redo can restore it.
 		/// </summary>
@@ -649,12 +683,14 @@ namespace MME
 					this.undoBuffer = this.Text;
 					this.InsertVerticalLine();
 					this.redoBuffer = this.Text;
+					this.ClearUndo();
 					break;
 
 				case LayoutMode.HorizontalLine:
 					this.undoBuffer = this.Text;
 					this.InsertHorizontalLine();
 					this.redoBuffer = this.Text;
+					this.ClearUndo();
 					break;
 				case LayoutMode.Text:
 				case LayoutMode.Pattern:
@@ -826,8 +862,8 @@ namespace MME
 			while(count<lineCount)
 			{
 				this.InsertStringAtPositionY(this.VLineString[strCount].ToString() , y+gapCount , insertIndex , insertIndex+lineCenterGap);
-				// Each step moves down one cell, in pixels, because rows are found by position.
-				gapCount+=this.CellHeight;
+				// Each step moves down one row, in pixels, because rows are found by position.
+				gapCount+=this.Font.Height;
 				count++;
 				strCount++;
 				if(this.VLineString.Length<=strCount)
@@ -994,7 +1030,8 @@ namespace MME
 				insStr += " ";
 			}
 
-			// Replacing the selection puts the rebuilt row into RichTextBox's own undo history.
+			// Replacing the selection puts the rebuilt row into RichTextBox's own undo history, which
+			// Mono cannot undo, so TextGrid_MouseUp clears it and Undo and Redo use the saved text.
 			this.Select(rowStart , rowEnd-rowStart);
 			if(!insStr.EndsWith("\n"))
 			{
@@ -1166,7 +1203,7 @@ namespace MME
 				//クリップボードからデータを取得 戻り値 = IDataObject 型
 				IDataObject ido = Clipboard.GetDataObject();
 				//オブジェクトが Text 型をサポートしているかのフラグ
-				return ido.GetDataPresent(DataFormats.Text);
+				return ido != null && ido.GetDataPresent(DataFormats.Text);
 			}
 		}
 		#endregion
