@@ -1816,8 +1816,8 @@ namespace MME
 						}
 						else if( xmlTextReader.Name == "string" )
 						{
-							xmlTextReader.Read();
-							BreakString = xmlTextReader.Value;
+							// ReadString gives "" for the empty element <string />.
+							BreakString = xmlTextReader.ReadString();
 						}
 						else if( xmlTextReader.Name == "header" )
 						{
@@ -1973,8 +1973,8 @@ namespace MME
 						}
 						else if( xmlTextReader.Name == "string" )
 						{
-							xmlTextReader.Read();
-							BreakString = xmlTextReader.Value;
+							// ReadString gives "" for the empty element <string />.
+							BreakString = xmlTextReader.ReadString();
 						}
 						else if( xmlTextReader.Name == "header" )
 						{
