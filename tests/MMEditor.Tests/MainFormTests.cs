@@ -225,7 +225,7 @@ namespace MMEditor.Tests
 		{
 			MainForm form = Harness.Start(Harness.NewFolder());
 			string name = ((HelpProvider)Harness.Get(form, "helpProvider")).HelpNamespace;
-			string path = Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), name);
+			string path = Path.Combine(Path.GetDirectoryName(new Uri(typeof(MainForm).Assembly.CodeBase).LocalPath), name);
 			byte[] head = new byte[4];
 			using (FileStream stream = File.OpenRead(path)) stream.Read(head, 0, 4);
 			Assert.Equal("ITSF", Encoding.ASCII.GetString(head));
