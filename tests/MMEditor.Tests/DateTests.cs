@@ -45,15 +45,17 @@ namespace MMEditor.Tests
 			DateTime now = DateTime.Now;
 			Choose(form, new[] { "radioGrg2", "radioOther", "radioYM" }, "", "buttonOK");
 			Assert.Equal(now.ToString("yyMM"), Insert(form));
-			bool enabled = true;
+			bool[] enabled = new bool[2];
 			Harness.Answer(f =>
 			{
+				TextBox box = (TextBox)Harness.Get(f, "textBreak");
+				enabled[0] = box.Enabled;
 				((RadioButton)Harness.Get(f, "radioDot")).PerformClick();
-				enabled = ((TextBox)Harness.Get(f, "textBreak")).Enabled;
+				enabled[1] = box.Enabled;
 				((Button)Harness.Get(f, "buttonCancel")).PerformClick();
 			});
 			Harness.Click(form, "menuDateFormat");
-			Assert.False(enabled);
+			Assert.Equal(new[] { true, false }, enabled);
 			Assert.Equal(now.ToString("yyMM"), Insert(form));
 			Licence.DeleteRegistry();
 		}
