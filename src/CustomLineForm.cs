@@ -202,7 +202,7 @@ namespace MME
 
 		private void buttonAdd_Click(object sender, System.EventArgs e)
 		{
-			if(! CheckEntry()) return;
+			if(! this.CheckEntry()) return;
 
 			this.customLines.Add(new string[]{this.textName.Text, this.textLine.Text});
 			this.listLines.Items.Add(this.textName.Text);
@@ -212,7 +212,7 @@ namespace MME
 		private void buttonChange_Click(object sender, System.EventArgs e)
 		{
 			int index = this.listLines.SelectedIndex;
-			if(index < 0 || ! CheckEntry()) return;
+			if(index < 0 || ! this.CheckEntry()) return;
 
 			this.customLines[index] = new string[]{this.textName.Text, this.textLine.Text};
 			this.listLines.Items[index] = this.textName.Text;

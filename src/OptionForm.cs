@@ -33,7 +33,7 @@ namespace MME
 		{
 			get
 			{
-				return ReadNumeric(this.numericCharCount);
+				return this.ReadNumeric(this.numericCharCount);
 			}
 			set
 			{
@@ -45,7 +45,7 @@ namespace MME
 		{
 			get
 			{
-				return ReadNumeric(this.numericMarginLeft);
+				return this.ReadNumeric(this.numericMarginLeft);
 			}
 			set
 			{

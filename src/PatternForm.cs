@@ -206,7 +206,7 @@ namespace MME
 
 		private void buttonAdd_Click(object sender, System.EventArgs e)
 		{
-			if(! CheckEntry()) return;
+			if(! this.CheckEntry()) return;
 
 			this.patterns.Add(new string[]{this.textName.Text, String.Join("\n", this.textPattern.Lines)});
 			this.listPatterns.Items.Add(this.textName.Text);
@@ -216,7 +216,7 @@ namespace MME
 		private void buttonChange_Click(object sender, System.EventArgs e)
 		{
 			int index = this.listPatterns.SelectedIndex;
-			if(index < 0 || ! CheckEntry()) return;
+			if(index < 0 || ! this.CheckEntry()) return;
 
 			this.patterns[index] = new string[]{this.textName.Text, String.Join("\n", this.textPattern.Lines)};
 			this.listPatterns.Items[index] = this.textName.Text;

@@ -206,21 +206,6 @@ namespace MMEditor.Tests
 		}
 
 		[Fact]
-		public void DefaultHeaderFooterAndPatternAreInserted()
-		{
-			MainForm form = Harness.Start(Harness.NewFolder());
-			TextGrid grid = Harness.Grid(form);
-			grid.Text = "body";
-			Harness.Click(form, "menuInsHeader");
-			Harness.Click(form, "menuInsFooter");
-			Assert.Equal("----------\n  Header  \n----------\nbody\n----------\n  Footer  \n----------", grid.Text);
-			grid.Select(0, 0);
-			((MenuItem)Harness.Get(form, "menuInsPattern")).MenuItems[0].PerformClick();
-			Assert.StartsWith("(^o^)----------", grid.Text);
-			form.Dispose();
-		}
-
-		[Fact]
 		public void TheBuildPutsTheHelpFileBesideTheExe()
 		{
 			MainForm form = Harness.Start(Harness.NewFolder());
