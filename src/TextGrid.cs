@@ -88,16 +88,16 @@ namespace MME
 			int r =(int)this.MeasureString("W").Height;
 			this.CellHeight = r+4;
 			this.CellWidth =(int) r/2;
-			this.HeightCount = (int)this.Height / this.CellHeight ;
+			this.HeightCount = (int)this.Height / this.Font.Height ;
 			
 			this.AdjustSize();
 		}
 
 		private void AdjustSize()
 		{
-			// The extra cell and the scroll bar width leave room for WidthCount columns without
-			// wrapping.
-			this.Width = 	this.CellWidth * (this.WidthCount+1) + this.vScrollBar.Width;
+			// Mono's RichTextBox has no inner margin, so a whole extra cell would hold one more
+			// column; its word wrap keeps 5 pixels free, so those are added instead.
+			this.Width = 	this.CellWidth * this.WidthCount + 5 + this.vScrollBar.Width;
 		}
 
 		/// <summary>
@@ -468,7 +468,9 @@ namespace MME
 		{
 			rowStartIndex = this.GetCharIndexFromPosition(new Point(0,y));
 			rowEndIndex = this.GetCharIndexFromPosition(new Point(this.CellWidth * this.WidthCount,y));
-			rowEndIndex++;
+			// Mono gives Text.Length at the right end of a last row that has no line break.
+			if(rowEndIndex < this.Text.Length)
+				rowEndIndex++;
 			int length = rowEndIndex - rowStartIndex;
 			// Returns "" when the measured span runs past the end of the text.
 			if(this.Text.Length < rowStartIndex+length)
@@ -745,7 +747,9 @@ namespace MME
 		}
 		private void TextGrid_SizeChanged(object sender, EventArgs e)
 		{
-			this.HeightCount = this.Height / this.CellHeight;
+			this.HeightCount = this.Height / this.Font.Height;
+			// Mono scales the form's controls at load; the width follows WidthCount alone.
+			this.AdjustSize();
 		}
 
 		private void TextGrid_TextChanged(object sender, EventArgs e)

@@ -25,21 +25,21 @@ namespace MMEditor.Tests
 			string dir = Harness.NewFolder();
 			MainForm form = Harness.Start(dir);
 			TextGrid grid = Harness.Grid(form);
-			grid.Text = "hello\nmail";
+			grid.Text = "hello\n123456789012345678901234567890";
 			int width = grid.Width;
 
-			Answer("40", "2", (int)EncodingType.UTF8, "buttonOK");
+			Answer("20", "2", (int)EncodingType.UTF8, "buttonOK");
 			Harness.Click(form, "menuOption");
 
 			Assert.True(grid.Width < width);
-			Assert.Equal("1行の文字数：40", ((StatusBarPanel)Harness.Get(form, "spanelCharCount")).Text);
+			Assert.Equal("1行の文字数：20", ((StatusBarPanel)Harness.Get(form, "spanelCharCount")).Text);
 			Assert.Equal("左部の余白：2", ((StatusBarPanel)Harness.Get(form, "spanelMarginLeft")).Text);
 			Assert.Equal("出力エンコード：UTF8", ((StatusBarPanel)Harness.Get(form, "spanelEncoding")).Text);
 			string path = Path.Combine(dir, "out.txt");
 			Harness.Call(form, "SaveText", path);
 			byte[] bytes = File.ReadAllBytes(path);
 			Assert.Equal(new byte[] { 0xEF, 0xBB, 0xBF }, new byte[] { bytes[0], bytes[1], bytes[2] });
-			Assert.Equal(new[] { "  hello", "  mail" }, File.ReadAllLines(path));
+			Assert.Equal(new[] { "  hello", "  12345678901234567890", "  1234567890" }, File.ReadAllLines(path));
 			Licence.DeleteRegistry();
 		}
 

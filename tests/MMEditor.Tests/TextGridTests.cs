@@ -37,25 +37,45 @@ namespace MMEditor.Tests
 			Assert.Equal("abcdefghijklmnop", grid.GetRowAt(1).TrimEnd('\n'));
 			Harness.Click(form, "menuRedo");
 			Assert.Equal("abcd── jklmnop", grid.GetRowAt(1).TrimEnd('\n'));
+
+			// The last row, with no line break after it, keeps its text.
+			grid.Text = "first row\nlast row of text";
+			Drag(grid, 5 * grid.CellWidth + 2, h + h / 2, 8 * grid.CellWidth + 2, h + h / 2);
+			Assert.Equal("first row\nlast ──of text", grid.Text);
 			form.Dispose();
 		}
 
 		[Fact]
-		public void AVerticalDragWritesOneBarOnEachDraggedRowInOneColumn()
+		public void AVerticalDragWritesOneBarOnEachOfTheFourteenDraggedRowsInOneColumn()
 		{
 			MainForm form;
 			TextGrid grid = Grid(out form);
+			grid.Text = grid.Text + grid.Text + grid.Text + "abcdefghijklmnop\n";
 			Harness.Click(form, "menuModLineB");
 			int h = grid.Font.Height;
-			Drag(grid, 2 * grid.CellWidth + 2, h + 2, 2 * grid.CellWidth + 2, 3 * h + h / 2);
+			Drag(grid, 2 * grid.CellWidth + 2, h + 2, 2 * grid.CellWidth + 2, 14 * h + 2);
 			Assert.Equal(LayoutMode.VerticalLine, grid.LayoutMode);
 			Assert.True(((MenuItem)Harness.Get(form, "menuModLineB")).Checked);
 			Assert.Equal("abcdefghijklmnop", grid.GetRowAt(0).TrimEnd('\n'));
-			for (int row = 1; row <= 3; row++)
+			for (int row = 1; row <= 14; row++)
 			{
 				Assert.Equal("ab┃efghijklmnop", grid.GetRowAt(row).TrimEnd('\n'));
 			}
-			Assert.Equal("abcdefghijklmnop", grid.GetRowAt(4).TrimEnd('\n'));
+			Assert.Equal("abcdefghijklmnop", grid.GetRowAt(15).TrimEnd('\n'));
+			form.Dispose();
+		}
+
+		[Fact]
+		public void AtTheFirstStartARowHoldsExactlyTheCharsPerLine()
+		{
+			MainForm form = Harness.Start(Harness.NewFolder());
+			TextGrid grid = Harness.Grid(form);
+			grid.Text = new string('1', 81);
+			Assert.Equal(0, grid.GetLineFromCharIndex(79));
+			Assert.Equal(1, grid.GetLineFromCharIndex(80));
+			grid.Text = new string('全', 41);
+			Assert.Equal(0, grid.GetLineFromCharIndex(39));
+			Assert.Equal(1, grid.GetLineFromCharIndex(40));
 			form.Dispose();
 		}
 	}
