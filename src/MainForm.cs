@@ -1368,7 +1368,8 @@ namespace MME
 
 		private void menuAll_Click(object sender, System.EventArgs e)
 		{
-			textGrid.SelectAll();
+			// Mono's SelectAll selects nothing when the caret is after the final line break.
+			textGrid.Select(0, textGrid.Text.Length);
 		}
 
 		private void menuModText_Click(object sender, System.EventArgs e)
@@ -2371,7 +2372,8 @@ namespace MME
 			// Uses the last selected character, so a selection ending exactly at the start of a
 			// line does not align that next line. With no selection this is the character before
 			// the caret.
-			int end = textGrid.GetLineFromCharIndex(textGrid.SelectionStart+textGrid.SelectionLength-1);
+			// SelectedText is used, because Mono's SelectionLength counts each line break twice.
+			int end = textGrid.GetLineFromCharIndex(textGrid.SelectionStart+textGrid.SelectedText.Length-1);
 			for(int i=start; i <= end; i++)
 			{
 				textGrid.SetRowAlign(i, align);
@@ -2659,6 +2661,8 @@ namespace MME
 					toolBar.Buttons[CLINE_MODE].Pushed = true;
 					break;
 			}
+			// The context menu's copies take shortcuts first, so they follow the mode too.
+			menuEdit_Popup(this, EventArgs.Empty);
 
 		}
 
@@ -2705,6 +2709,22 @@ namespace MME
 			menuAll.Enabled = (textGrid.LayoutMode == LayoutMode.Text);
 			// Clones are taken after the flags are set, so the context menu matches the Edit menu.
 			InitializeContextMenu();
+		}
+
+		/// <summary>
+		/// Windows raises the 編集 menu's Popup before one of its shortcuts runs; Mono does not, so
+		/// the states are set here first.
+		/// </summary>
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			foreach(MenuItem item in menuEdit.MenuItems)
+			{
+				if((Keys)item.Shortcut == keyData)
+				{
+					menuEdit_Popup(this, EventArgs.Empty);
+				}
+			}
+			return base.ProcessCmdKey(ref msg, keyData);
 		}
 
 		private void textGrid_SizeChanged(object sender, System.EventArgs e)

@@ -406,6 +406,8 @@ namespace MME
 			if(base.CanRedo)
 			{
 				base.Redo();
+				// Mono's Redo does not repaint the restored text.
+				this.Invalidate();
 				return;
 			}
 			else

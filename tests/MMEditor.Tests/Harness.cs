@@ -105,6 +105,15 @@ namespace MMEditor.Tests
 		}
 
 		/// <summary>
+		/// A shortcut key as the focused control takes it, before its KeyDown.
+		/// </summary>
+		public static bool Key(Control control, Keys keyData)
+		{
+			Message msg = Message.Create(control.Handle, 0x100, (IntPtr)(int)(keyData & Keys.KeyCode), IntPtr.Zero);
+			return (bool)Call(control, "ProcessCmdKey", msg, keyData);
+		}
+
+		/// <summary>
 		/// A toolbar button's click, by its index in toolBar.Buttons.
 		/// </summary>
 		public static void ClickToolBar(MainForm form, int index)

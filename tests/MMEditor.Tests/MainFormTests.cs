@@ -142,13 +142,39 @@ namespace MMEditor.Tests
 			grid.Select(0, 0);
 			Harness.Click(form, "menuDelete");
 			Assert.Equal("befab", grid.Text);
+			grid.Text = "befab\n\n";
+			grid.Select(7, 0);
 			Harness.Click(form, "menuAll");
-			Assert.Equal(5, grid.SelectionLength);
+			Assert.Equal("befab\n\n", grid.SelectedText);
 
 			MenuItem edit = (MenuItem)Harness.Get(form, "menuEdit");
 			Harness.ClickToolBar(form, 6);
+			Harness.Key(grid, Keys.Control | Keys.A);
+			Assert.Equal("", grid.SelectedText);
 			Harness.Call(edit, "OnPopup", EventArgs.Empty);
 			Assert.False(((MenuItem)Harness.Get(form, "menuAll")).Enabled);
+			form.Dispose();
+		}
+
+		[Fact]
+		public void UndoAndRedoKeysWorkWithoutOpeningTheEditMenu()
+		{
+			MainForm form = Harness.Start(Harness.NewFolder());
+			TextGrid grid = Harness.Grid(form);
+			grid.SelectedText = "word\n";
+			Harness.Key(grid, Keys.Control | Keys.Z);
+			Assert.Equal("", grid.Text);
+			Harness.Key(grid, Keys.Control | Keys.Y);
+			Assert.Equal("word\n", grid.Text);
+
+			Harness.Click(form, "menuModLine");
+			int h = grid.Font.Height;
+			TextGridTests.Drag(grid, 2, h / 2, 3 * grid.CellWidth + 2, h / 2);
+			Assert.Equal("──\n", grid.Text);
+			Harness.Key(grid, Keys.Control | Keys.Z);
+			Assert.Equal("word\n", grid.Text);
+			Harness.Key(grid, Keys.Control | Keys.Y);
+			Assert.Equal("──\n", grid.Text);
 			form.Dispose();
 		}
 
@@ -188,6 +214,10 @@ namespace MMEditor.Tests
 			grid.Select(0, 8);
 			Harness.ClickToolBar(form, 12);
 			Assert.Equal("abc\n全角\nzz\n", grid.Text);
+			grid.Text = "aa\nbb\ncc\ndd\n";
+			grid.Select(0, 8);
+			Harness.ClickToolBar(form, 14);
+			Assert.Equal("        aa\n        bb\n        cc\ndd\n", grid.Text);
 			form.Dispose();
 		}
 

@@ -6,7 +6,7 @@ namespace MMEditor.Tests
 {
 	public class TextGridTests
 	{
-		static void Drag(TextGrid grid, int x1, int y1, int x2, int y2)
+		internal static void Drag(TextGrid grid, int x1, int y1, int x2, int y2)
 		{
 			Harness.Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, x1, y1, 0));
 			Harness.Call(grid, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, x2, y2, 0));
