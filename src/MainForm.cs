@@ -1700,6 +1700,19 @@ namespace MME
 		}
 
 		/// <summary>
+		/// Writes text as CDATA. A "]]>" in the text ends one section and starts the next, so
+		/// the reader joins them back to the same text.
+		/// </summary>
+		private void WriteCData(XmlTextWriter xmlTextWriter, string text)
+		{
+			string[] parts = (text == null ? "" : text).Split(new string[]{"]]>"}, StringSplitOptions.None);
+			for(int i=0; i < parts.Length; i++)
+			{
+				xmlTextWriter.WriteCData((i == 0 ? "" : ">") + parts[i] + (i < parts.Length-1 ? "]]" : ""));
+			}
+		}
+
+		/// <summary>
 		/// プロジェクトファイルに保存する
 		/// </summary>
 		private void SaveProject(string fileName)
@@ -1731,18 +1744,18 @@ namespace MME
 
 				// ヘッダー要素
 				xmlTextWriter.WriteStartElement("header");
-				xmlTextWriter.WriteCData(Header);
+				WriteCData(xmlTextWriter, Header);
 				xmlTextWriter.WriteEndElement();
 
 				// フッダー要素
 				xmlTextWriter.WriteStartElement("footer");
-				xmlTextWriter.WriteCData(Footer);
+				WriteCData(xmlTextWriter, Footer);
 				xmlTextWriter.WriteEndElement();
 
 				// テキストデータ要素
 				xmlTextWriter.WriteStartElement("text");
 				// テキストデータ
-				xmlTextWriter.WriteCData(textGrid.Text);
+				WriteCData(xmlTextWriter, textGrid.Text);
 				// テキストデータ要素
 				xmlTextWriter.WriteEndElement();
 
@@ -1825,9 +1838,10 @@ namespace MME
 							xmlTextReader.Read();
 							// Header, footer and text change only when the next node is CDATA. An
 							// element written without CDATA leaves the current value in place.
+							// ReadString joins the sections that WriteCData split at "]]>".
 							if( xmlTextReader.NodeType == XmlNodeType.CDATA )
 							{
-								Header = xmlTextReader.Value;
+								Header = xmlTextReader.ReadString();
 							}
 						}
 						else if( xmlTextReader.Name == "footer" )
@@ -1835,7 +1849,7 @@ namespace MME
 							xmlTextReader.Read();
 							if( xmlTextReader.NodeType == XmlNodeType.CDATA )
 							{
-								Footer = xmlTextReader.Value;
+								Footer = xmlTextReader.ReadString();
 							}
 						}
 						else if( xmlTextReader.Name == "text" )
@@ -1843,7 +1857,7 @@ namespace MME
 							xmlTextReader.Read();
 							if( xmlTextReader.NodeType == XmlNodeType.CDATA )
 							{
-								textGrid.Text = xmlTextReader.Value;
+								textGrid.Text = xmlTextReader.ReadString();
 							}
 						}
 						break;
@@ -1888,11 +1902,11 @@ namespace MME
 				xmlTextWriter.WriteEndElement();
 
 				xmlTextWriter.WriteStartElement("header");
-				xmlTextWriter.WriteCData(Header);
+				WriteCData(xmlTextWriter, Header);
 				xmlTextWriter.WriteEndElement();
 
 				xmlTextWriter.WriteStartElement("footer");
-				xmlTextWriter.WriteCData(Footer);
+				WriteCData(xmlTextWriter, Footer);
 				xmlTextWriter.WriteEndElement();
 
 				// Two end calls close "last" and then "settings".
@@ -1982,7 +1996,7 @@ namespace MME
 							xmlTextReader.Read();
 							if( xmlTextReader.NodeType == XmlNodeType.CDATA )
 							{
-								Header = xmlTextReader.Value;
+								Header = xmlTextReader.ReadString();
 							}
 						}
 						else if( xmlTextReader.Name == "footer" )
@@ -1990,7 +2004,7 @@ namespace MME
 							xmlTextReader.Read();
 							if( xmlTextReader.NodeType == XmlNodeType.CDATA )
 							{
-								Footer = xmlTextReader.Value;
+								Footer = xmlTextReader.ReadString();
 							}
 						}
 					}
@@ -2027,7 +2041,7 @@ namespace MME
 					string[] line = (string[])o;
 					xmlTextWriter.WriteStartElement("line");
 					xmlTextWriter.WriteAttributeString("name", line[0]);
-					xmlTextWriter.WriteCData(line[1]);
+					WriteCData(xmlTextWriter, line[1]);
 					xmlTextWriter.WriteEndElement();
 				}
 				xmlTextWriter.WriteEndElement();
@@ -2038,7 +2052,7 @@ namespace MME
 					string[] pattern = (string[])o;
 					xmlTextWriter.WriteStartElement("pattern");
 					xmlTextWriter.WriteAttributeString("name", pattern[0]);
-					xmlTextWriter.WriteCData(pattern[1]);
+					WriteCData(xmlTextWriter, pattern[1]);
 					xmlTextWriter.WriteEndElement();
 				}
 				xmlTextWriter.WriteEndElement();
@@ -2068,8 +2082,8 @@ namespace MME
 					{		
 						if( xmlTextReader.Name == "line" )
 						{
-							// Lists are created on first use. A library file with no line or
-							// pattern elements leaves the matching list null.
+							// The lists start empty, so a library file with no line or pattern
+							// elements leaves the matching list empty.
 							if( CustomLines == null )
 							{	
 								CustomLines = new ArrayList();
@@ -2081,7 +2095,7 @@ namespace MME
 							xmlTextReader.Read();
 							if( xmlTextReader.NodeType == XmlNodeType.CDATA )
 							{
-								lineData[1] = xmlTextReader.Value;
+								lineData[1] = xmlTextReader.ReadString();
 							}							
 							CustomLines.Add(lineData);
 						}
@@ -2096,7 +2110,7 @@ namespace MME
 							xmlTextReader.Read();
 							if( xmlTextReader.NodeType == XmlNodeType.CDATA )
 							{
-								patternData[1] = xmlTextReader.Value;
+								patternData[1] = xmlTextReader.ReadString();
 							}							
 							Patterns.Add(patternData);
 						}
@@ -2370,10 +2384,9 @@ namespace MME
 			int pos = textGrid.SelectionStart;
 			int start = textGrid.GetLineFromCharIndex(textGrid.SelectionStart);
 			// Uses the last selected character, so a selection ending exactly at the start of a
-			// line does not align that next line. With no selection this is the character before
-			// the caret.
+			// line does not align that next line. With no selection the caret's own line is aligned.
 			// SelectedText is used, because Mono's SelectionLength counts each line break twice.
-			int end = textGrid.GetLineFromCharIndex(textGrid.SelectionStart+textGrid.SelectedText.Length-1);
+			int end = Math.Max(start, textGrid.GetLineFromCharIndex(textGrid.SelectionStart+textGrid.SelectedText.Length-1));
 			for(int i=start; i <= end; i++)
 			{
 				textGrid.SetRowAlign(i, align);

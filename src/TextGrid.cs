@@ -55,8 +55,8 @@ namespace MME
 		private System.Drawing.Point endPosition;
 
 		private System.Text.Encoding sjisEncoding;
-		private string undoBuffer;
-		private string redoBuffer;
+		private string undoBuffer = "";
+		private string redoBuffer = "";
 
 		
 		#endregion
@@ -122,7 +122,11 @@ namespace MME
 			System.Drawing.Region[] rs = g.MeasureCharacterRanges(
 				str, this.Font, r, sf);
 
-			return rs[0].GetBounds(g);
+			System.Drawing.RectangleF bounds = rs[0].GetBounds(g);
+			rs[0].Dispose();
+			sf.Dispose();
+			g.Dispose();
+			return bounds;
 		}
 
 		private void AdjustLabel()
@@ -783,6 +787,11 @@ namespace MME
 		/// </summary>
 		private void InsertHorizontalLine()
 		{
+			// An empty line string draws nothing.
+			if(String.IsNullOrEmpty(this.HLineString))
+			{
+				return;
+			}
 			//罫線の長さを求める
 			int lineCount = System.Math.Abs(this.StartCell.X -this.EndCell.X ) + 1;
 
@@ -835,6 +844,11 @@ namespace MME
 		/// </summary>
 		private void InsertVerticalLine()
 		{
+			// An empty line string draws nothing.
+			if(String.IsNullOrEmpty(this.VLineString))
+			{
+				return;
+			}
 			//罫線の長さを求める
 			int lineCount = System.Math.Abs(this.StartCell.Y -this.EndCell.Y ) + 1;
 			// Limited to the number of rows that fit in the control's height.
@@ -1028,12 +1042,12 @@ namespace MME
 
 			string insStr = str1 + str3+insertString+str2;
 			// Pads the inserted text with spaces up to dotCount columns when insertString is
-			// narrower than the span.
+			// narrower than the span; the spaces go before the rest of the row.
 			int fillCount1 = dotCount - this.sjisEncoding.GetByteCount(insertString);
 			//残りをスペースで埋める
 			for(;0<fillCount1;fillCount1--)
 			{
-				insStr += " ";
+				insStr = insStr.Insert(insStr.Length - str2.Length, " ");
 			}
 
 			// Replacing the selection puts the rebuilt row into RichTextBox's own undo history, which
@@ -1184,7 +1198,7 @@ namespace MME
 			//残りをスペースで埋める
 			for(;0<fillCount1;fillCount1--)
 			{
-				insStr += " ";
+				insStr = insStr.Insert(insStr.Length - str2.Length, " ");
 			}
 
 			this.Select(rowStart , rowEnd-rowStart);

@@ -53,7 +53,7 @@ namespace MMEditor.Tests
 			string dir = Harness.NewFolder();
 			string path = Path.Combine(dir, "vol1.mprj");
 			MainForm form = Harness.Start(dir);
-			Harness.Grid(form).Text = "メル友 <&>\n┏━━┓\n┃  ┃\n";
+			Harness.Grid(form).Text = "メル友 <&>\n┏━━┓\n┃]]>┃\n";
 			Harness.Grid(form).WidthCount = 40;
 			Harness.Set(form, "MarginLeft", 2);
 			Harness.Set(form, "EncodingType", EncodingType.UTF8);
@@ -61,14 +61,14 @@ namespace MMEditor.Tests
 			Harness.Set(form, "BreakType", BreakType.Other);
 			Harness.Set(form, "DispType", DispType.YM);
 			Harness.Set(form, "BreakString", "-");
-			Harness.Set(form, "Header", "HEAD\n]]");
+			Harness.Set(form, "Header", "HEAD\n]]>");
 			Harness.Set(form, "Footer", "FOOT");
 			Harness.Call(form, "SaveProject", path);
 			Assert.Equal("vol1 - 「メル友」", form.Text);
 			form.Dispose();
 
 			form = Harness.Start(Harness.NewFolder(), path);
-			Assert.Equal("メル友 <&>\n┏━━┓\n┃  ┃\n", Harness.Grid(form).Text);
+			Assert.Equal("メル友 <&>\n┏━━┓\n┃]]>┃\n", Harness.Grid(form).Text);
 			Assert.Equal(40, Harness.Grid(form).WidthCount);
 			Assert.Equal(2, Harness.Get(form, "MarginLeft"));
 			Assert.Equal(EncodingType.UTF8, Harness.Get(form, "EncodingType"));
@@ -76,7 +76,7 @@ namespace MMEditor.Tests
 			Assert.Equal(BreakType.Other, Harness.Get(form, "BreakType"));
 			Assert.Equal(DispType.YM, Harness.Get(form, "DispType"));
 			Assert.Equal("-", Harness.Get(form, "BreakString"));
-			Assert.Equal("HEAD\n]]", Harness.Get(form, "Header"));
+			Assert.Equal("HEAD\n]]>", Harness.Get(form, "Header"));
 			Assert.Equal("FOOT", Harness.Get(form, "Footer"));
 			Assert.Equal("vol1 - 「メル友」", form.Text);
 			Assert.False((bool)Harness.Get(form, "isChange"));
@@ -218,6 +218,10 @@ namespace MMEditor.Tests
 			grid.Select(0, 8);
 			Harness.ClickToolBar(form, 14);
 			Assert.Equal("        aa\n        bb\n        cc\ndd\n", grid.Text);
+			// With no selection, the caret's own line is aligned, also at its start.
+			grid.Select(11, 0);
+			Harness.ClickToolBar(form, 12);
+			Assert.Equal("        aa\nbb\n        cc\ndd\n", grid.Text);
 			form.Dispose();
 		}
 
