@@ -251,9 +251,8 @@ namespace MME
 			int x = (panel1.Width - textGrid.Width)/2;
 			if( x < 0 )
 				x = 0;
-			// The top offset reuses LINE_EDGE, so the grid always sits 10 pixels below the panel
-			// top.
-			textGrid.Location = new Point(x, LINE_EDGE);
+			// The grid always sits 10 pixels below the panel top.
+			textGrid.Location = new Point(x, 10);
 			// The label is kept at the same bounds as the grid, so both must be moved together.
 			label1.Location = textGrid.Location;
 			label1.Size = textGrid.Size;
@@ -737,7 +736,7 @@ namespace MME
 			// 
 			this.menuDateFormat.Index = 1;
 			this.menuDateFormat.Text = "形式(&F)...";
-			this.menuDateFormat.Click += new System.EventHandler(this.menuItem3_Click);
+			this.menuDateFormat.Click += new System.EventHandler(this.menuDateFormat_Click);
 			// 
 			// menuMode
 			// 
@@ -1439,7 +1438,7 @@ namespace MME
 				// テキストグリッドの位置の調整
 				int x = (panel1.Width - textGrid.Width)/2;
 				if( x < 0 ) x = 0;
-				textGrid.Location = new Point(x, LINE_EDGE);
+				textGrid.Location = new Point(x, 10);
 				// ステータスバー部の表示を更新
 				spanelCharCount.Text = "1行の文字数："+textGrid.WidthCount.ToString();
 				spanelMarginLeft.Text = "左部の余白："+MarginLeft.ToString();
@@ -2399,7 +2398,7 @@ namespace MME
 				textGrid.SelectionStart = textGrid.Text.Length-1;
 		}
 
-		private void menuItem3_Click(object sender, System.EventArgs e)
+		private void menuDateFormat_Click(object sender, System.EventArgs e)
 		{
 			DateForm dtof = new DateForm();
 			dtof.Owner = this;
