@@ -87,8 +87,8 @@ namespace MME
 			// half of that. A 12 px font gives about 16 and 8.
 			int r =(int)this.MeasureString("W").Height;
 			this.CellHeight = r+4;
-			this.CellWidth =(int) r/2;
-			this.HeightCount = (int)this.Height / this.Font.Height ;
+			this.CellWidth = r/2;
+			this.HeightCount = this.Height / this.Font.Height ;
 			
 			this.AdjustSize();
 		}
@@ -483,9 +483,7 @@ namespace MME
 			{
 				return "";
 			}
-			string result = this.Text.Substring(rowStartIndex,length);
-
-			return result;
+			return this.Text.Substring(rowStartIndex,length);
 
 		}
 		/// <summary>
@@ -1022,7 +1020,7 @@ namespace MME
 
 					if(dotCount == byteCount || dotCount<byteCount)
 					{
-						break;;
+						break;
 					}
 				}
 				if(byteCount<=dotCount || byteCount==0)
@@ -1176,7 +1174,7 @@ namespace MME
 				
 					if(dotCount == byteCount || dotCount<byteCount)
 					{
-						break;;
+						break;
 					}
 				}
 				if(byteCount<=dotCount || byteCount==0)
